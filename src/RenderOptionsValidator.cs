@@ -40,7 +40,7 @@ public static class RenderOptionsValidator
 
         // DPI is checked only for raster formats. A PDF render does not read ImageDpi, so an
         // out-of-range value passes there.
-        if (effectiveFormat is RenderFormat.Jpeg or RenderFormat.Png or RenderFormat.TiffFax && (options.ImageDpi < RenderOptions.MinImageDpi || options.ImageDpi > RenderOptions.MaxImageDpi))
+        if (effectiveFormat is RenderFormat.Jpeg or RenderFormat.Png or RenderFormat.Webp && (options.ImageDpi < RenderOptions.MinImageDpi || options.ImageDpi > RenderOptions.MaxImageDpi))
         {
             throw new ArgumentOutOfRangeException(nameof(options), options.ImageDpi,
                 $"Rozlišení obrazového výstupu (RenderOptions.ImageDpi) musí být {RenderOptions.MinImageDpi} až {RenderOptions.MaxImageDpi} DPI.");

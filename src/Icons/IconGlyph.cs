@@ -18,3 +18,11 @@ public sealed record IconLookup(
     IconLookupStatus Status,
     IconGlyph? Glyph,
     string Message);
+
+/// <summary>
+/// Drawable form of a glyph: the whole SVG document, its view box and the path data it draws.
+/// </summary>
+public sealed record IconShape(
+    string Svg,
+    string ViewBox,
+    string PathData);

@@ -9,6 +9,11 @@ namespace NetReporter.Resources {
     }
 
     /// <summary>
+    /// Content carries the bytes for Success and Error the message for Failed.
+    /// </summary>
+    public sealed record ResourceResult(ResourceStatus Status, byte[]? Content = null, string? Error = null);
+
+    /// <summary>
     /// Deny blocks all local file reads. AllowedDirectories permits only the configured roots.
     /// </summary>
     public enum LocalFileAccess {
