@@ -3,7 +3,7 @@ namespace NetReporter.Template.DataContract;
 /// <summary>
 /// Kontrakt dat šablony: cesty, které šablona čte, jako strom polí od kořene.
 /// </summary>
-/// <param name="TemplateName">Název šablony pro titulek schématu; prázdný název titulek vynechá.</param>
+/// <param name="TemplateName">Název šablony do titulku schématu; bez názvu zůstane titulek „Data šablony“.</param>
 /// <param name="Root">Kořenové pole dat.</param>
 public sealed record TemplateDataContract(string? TemplateName, DataField Root)
 {
