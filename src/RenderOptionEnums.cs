@@ -1,9 +1,4 @@
 namespace NetReporter {
-    using NetReporter.Bindings;
-    using NetReporter.Icons;
-    using NetReporter.Resources;
-    using NetReporter.Template.Parsing;
-
     /// <summary>
     /// Controls how image fragments in rendered output are encoded in SVG, WebP, PNG, and JPEG outputs.
     /// </summary>
